@@ -1510,7 +1510,7 @@ public class GameManager : MonoBehaviour {
 
     public void OnThemesRefunded()
     {
-        if (GameData.buyThemes)
+        if (!GameData.buyThemes)
         {
             Lock1Panel.SetActive(true);
             Lock2Panel.SetActive(true);
