@@ -371,7 +371,7 @@ public class GameScene
 		return s.ToString();
 	}
 
-	private static IEnumerable<GameObject> Children(GameObject parent)
+	public static IEnumerable<GameObject> Children(GameObject parent)
 	{
 		for (int i = 0; i < parent.transform.childCount; i++) yield return parent.transform.GetChild(i).gameObject;
 	}

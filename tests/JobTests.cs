@@ -20,8 +20,7 @@ public class JobTests : GameTest
 
 	private GameObject[] BoardTiles()
 	{
-		Transform board = Manager.boardParent.transform;
-		return Enumerable.Range(0, board.childCount).Select(i => board.GetChild(i).gameObject).Where(go => go.GetComponent<Tile>() != null).ToArray();
+		return GameScene.Children(Manager.boardParent).Where(go => go.GetComponent<Tile>() != null).ToArray();
 	}
 
 	[Fact]
