@@ -20,6 +20,7 @@ public class GameScene
 	public GameObject canvas;
 	public GameObject content;
 	public Toggle settingsHelp;
+	public Toggle helpPanelHelp;
 	private readonly Dictionary<int, List<Button>> buttons = new Dictionary<int, List<Button>>();
 	private readonly List<Text> texts = new List<Text>();
 	private readonly List<Toggle> toggles = new List<Toggle>();
@@ -127,7 +128,7 @@ public class GameScene
 
 		gm.HelpPanelGUI = Panel("HelpPanel", (13, "CLOSE"));
 		gm.HelpPanelGUI.SetActive(false);
-		AddToggle("helpOnOff", gm.HelpPanelGUI, null);
+		helpPanelHelp = AddToggle("helpOnOff", gm.HelpPanelGUI, null);
 
 		gm.windowEndGame = Panel("windowEndGame", (7, "BUY BOMBS"), (10, "CANCEL"));
 		gm.windowBuyBombs = Panel("windowBuyBombs", (9, "BUY"));
@@ -267,13 +268,14 @@ public class GameScene
 				Choose("buttonSelect" + (style + 1) + "Tile", manager.Lock2Panel, () => manager.OnTilesClick(style));
 				break;
 			case "help" when arg == "on" || arg == "off":
-				if (!settingsHelp.gameObject.activeInHierarchy)
+				Toggle help = manager.HelpPanelGUI.activeInHierarchy ? helpPanelHelp : settingsHelp;
+				if (!help.gameObject.activeInHierarchy)
 				{
-					Console.WriteLine("the settings' helpOnOff is not on the screen");
+					Console.WriteLine("helpOnOff is not on the screen");
 					break;
 				}
-				settingsHelp.isOn = arg == "on";
-				manager.OnButtonClicHelp(settingsHelp.isOn);
+				help.isOn = arg == "on";
+				manager.OnButtonClicHelp(help.isOn);
 				break;
 			case "swipe" when Directions.ContainsKey(arg):
 				Vector2 d = Directions[arg];
@@ -298,17 +300,30 @@ public class GameScene
 		{ "up", new Vector2(0f, 1f) }, { "down", new Vector2(0f, -1f) }, { "left", new Vector2(-1f, 0f) }, { "right", new Vector2(1f, 0f) }
 	};
 
-	private static void Click(Button button, string what)
+	private void Click(Button button, string what)
 	{
 		if (button == null) Console.WriteLine(what + " is not on the screen");
-		else button.onClick.Invoke();
+		else if (!UnderHelpPanel(button.gameObject, what)) button.onClick.Invoke();
+	}
+
+	/// <summary>True, saying so, when the open help panel lies over the control and takes the click.</summary>
+	private bool UnderHelpPanel(GameObject control, string what)
+	{
+		if (!manager.HelpPanelGUI.activeInHierarchy) return false;
+		for (Transform t = control.transform; t != null; t = t.parent)
+		{
+			if (t == manager.HelpPanelGUI.transform) return false;
+		}
+		Console.WriteLine(what + " is under the help panel");
+		return true;
 	}
 
 	/// <summary>Turns on a theme or tile toggle; a lock lying over it takes the click instead.</summary>
-	private static void Choose(string toggleName, GameObject lockPanel, Action choose)
+	private void Choose(string toggleName, GameObject lockPanel, Action choose)
 	{
 		GameObject toggle = GameObject.Find(toggleName);
 		if (toggle == null) Console.WriteLine(toggleName + " is not on the screen");
+		else if (UnderHelpPanel(toggle, toggleName)) return;
 		else if (!toggleName.StartsWith("buttonSelect1") && lockPanel.activeInHierarchy) Console.WriteLine(toggleName + " is locked: buy themes and tiles first");
 		else
 		{

@@ -41,8 +41,10 @@ public class JobTests : GameTest
 	{
 		GameData.bestScore = 40;
 		Start();
-		Run("button 0");
-		Assert.True(Manager.HelpPanelGUI.activeSelf && Manager.BoardPanelGUI.activeSelf);
+		Run("button 0", "button 1", "help off");
+		Assert.True(Manager.HelpPanelGUI.activeSelf && Manager.BoardPanelGUI.activeSelf && !Manager.PausePanelGUI.activeSelf);
+		Assert.Contains("button 1 is under the help panel", Output());
+		Assert.False(GameData.help);
 		Run("button 13");
 		Assert.False(Manager.HelpPanelGUI.activeSelf);
 		Run("button 12");
@@ -338,8 +340,10 @@ public class JobTests : GameTest
 	public void ClearedTilesBurstAndBombsLeaveAZoneEffectThatRemoveThemselves()
 	{
 		Play();
+		Output();
 		Manager.OnButtonClick(6);
 		scene.Wait(0.2f);
+		Assert.Matches(@"particles: BombZone at \(-?\d+\.\d\d, -?\d+\.\d\d\)", Output());
 		Assert.NotNull(GameObject.Find("ParticleBoom"));
 		Assert.NotNull(GameObject.Find("BombZone"));
 		scene.Wait(1.5f);

@@ -90,7 +90,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Alive until its duration, set by the scene, has passed since it started.</summary>
+	/// <summary>Starts, writing its object's name and place, and is alive until its duration, set by the scene, has passed.</summary>
 	public class ParticleSystem : Component
 	{
 		public float duration { get; set; } = 1f;
@@ -99,6 +99,7 @@ namespace UnityEngine
 		private void Awake()
 		{
 			startTime = Time.time;
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "particles: {0} at ({1:0.00}, {2:0.00})", gameObject.name, transform.position.x, transform.position.y));
 		}
 
 		public bool IsAlive()
