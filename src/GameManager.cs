@@ -271,13 +271,14 @@ public class GameManager : MonoBehaviour {
 
     /// <summary>
     /// Restyles existing tiles only when the selected tile style has changed since oldTileSelected
-    /// was stored.
+    /// was stored, and stores the new one.
     /// </summary>
     private void CheckTileType()
     {
         if(oldTileSelected != GameData.tileSelected)
         {
             ChangeTileType(GameData.boardX, GameData.boardY);
+            oldTileSelected = GameData.tileSelected;
         }
     }
 
@@ -1525,10 +1526,12 @@ public class GameManager : MonoBehaviour {
 
     /// <summary>
     /// iTween callback for the end of a tile's scale-in. Input stays locked through isTilePut until
-    /// this runs.
+    /// this runs, and on while a tile that it places for a match grows in turn.
     /// </summary>
     public void OnPutTile()
     {
+        isTilePut = false;
+
         if (TestBoard())
         {
             PutTile(playerPref);
@@ -1537,8 +1540,6 @@ public class GameManager : MonoBehaviour {
         {
             TestGameOver(PutViewTiles());
         }
-
-        isTilePut = false;
     }
     
     public void OnThemeClick(int nr)
@@ -1586,10 +1587,9 @@ public class GameManager : MonoBehaviour {
 
     public void OnTilesClick(int nr)
     {
-        // The tile style in use when the game began is kept, so that on the next menu button press
-        // CheckTileType restyles every tile on the board and every preview tile when the choice
-        // has changed.
-        oldTileSelected = GameData.tileSelected;
+        // oldTileSelected keeps the style that the tiles on the board show, so that on the next
+        // menu button press CheckTileType restyles every tile on the board and every preview tile
+        // when the choice has changed.
         GameData.tileSelected = nr;
 
         SoundManager.instance.PlaySingle(buttonAudio);

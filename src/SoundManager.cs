@@ -12,8 +12,8 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unlike the other managers, this creates a persistent object holding a bare SoundManager when
-	/// none exists in the scene.
+	/// Unlike the other managers, this creates a persistent object holding a SoundManager, with an
+	/// AudioSource for its effects, when none exists in the scene.
 	/// </summary>
 	public static SoundManager instance {
 		get {
@@ -27,6 +27,7 @@ public class SoundManager : MonoBehaviour {
 					DontDestroyOnLoad(_sound_manager);
   
 					_instance = _sound_manager.AddComponent<SoundManager>();
+					_instance.efxSource = _sound_manager.AddComponent<AudioSource>();
 				}
 			}
 			

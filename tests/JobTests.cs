@@ -92,6 +92,12 @@ public class JobTests : GameTest
 		Assert.Equal(0, Board[x + 2 * dir][y] + Board[x + 3 * dir][y]);
 		Assert.NotEqual(0, Board[x + dir][y]);
 		Assert.Matches("sound: succesAudio[01]", Output());
+
+		Vector2 at = Player.posInBoard;
+		for (int a = 0; a < 3; a++) Put(a, (y + 4) % 8, 1);
+		Manager.OnPutTile();
+		Run("swipe up");
+		Assert.Equal(at, Player.posInBoard);
 	}
 
 	[Fact]

@@ -1,7 +1,7 @@
 namespace ExifLibrary
 {
 	/// <summary>
-	///	The color space information tag is always recorded as the color space specifier. Normally sRGB (=1) is used to define the color space based on the PC monitor conditions and environment. If a color space other than sRGB is used, Uncalibrated (=FFF.H) is set. Image data recorded as Uncalibrated can be treated as sRGB when it is converted to FlashPix.
+	///	The color space information tag is always recorded as the color space specifier. Normally sRGB (=1) is used to define the color space based on the PC monitor conditions and environment. If a color space other than sRGB is used, Uncalibrated (=FFFF.H) is set. Image data recorded as Uncalibrated can be treated as sRGB when it is converted to FlashPix.
 	/// </summary>
 	public enum ColorSpace : ushort
 	{
@@ -12,6 +12,6 @@ namespace ExifLibrary
 		/// <summary>
 		/// Uncalibrated.
 		/// </summary>
-		Uncalibrated = 0x0FFF
+		Uncalibrated = 0xFFFF
 	}
 }
