@@ -116,7 +116,7 @@ public class GameManager : MonoBehaviour {
     private int bombZoneSize = 1;
     private int bombBlink = 4;
 
-    private SVGImage b;
+    private SVGImage bombImage;
     private float tilePutTime = 0;
 
     private int oldTileSelected;
@@ -821,14 +821,14 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// The field b is cached so the OnColorBombUpdate callbacks know which image to tint. It is
+    /// The field bombImage is cached so the OnColorBombUpdate callbacks know which image to tint. It is
     /// overwritten on every blink.
     /// </summary>
     private void BlinkBomb()
     {
         GameObject go = BoardPanelGUI.transform.FindChild("bombBBP").gameObject;
-        b = BoardPanelGUI.transform.FindChild("bombBBP").GetComponent<SVGImage>();
-        Color currentColor = b.color;
+        bombImage = BoardPanelGUI.transform.FindChild("bombBBP").GetComponent<SVGImage>();
+        Color currentColor = bombImage.color;
         iTween.ScaleTo(go, iTween.Hash("x", 1.3f, "y", 1.3f, "time", 0.5f));
         iTween.ScaleTo(go, iTween.Hash("x", 1f, "y", 1f, "time", 0.5f, "delay", 0.5f));
         iTween.ValueTo(gameObject, iTween.Hash("from", currentColor, "to", new Color(1,0,0), "time", 0.5f, "onupdate", "OnColorBombUpdate"));
@@ -840,7 +840,7 @@ public class GameManager : MonoBehaviour {
     
     public void OnColorBombUpdate(Color c)
     {
-        b.color = c;
+        bombImage.color = c;
     }
 
     /// <summary>
