@@ -86,9 +86,8 @@ public class ServiceManager : MonoBehaviour {
 		
 		if (NPBinding.GameServices.LocalUser.IsAuthenticated) {
 			
-			// The score is truncated to int before reporting. Nothing is sent while the user is
-			// signed out.
-			NPBinding.GameServices.ReportScoreWithGlobalID("high_scores", (int) GameData.score, OnScoreLeaderboardComplete);
+			// Nothing is sent while the user is signed out.
+			NPBinding.GameServices.ReportScoreWithGlobalID("high_scores", GameData.score, OnScoreLeaderboardComplete);
 			
 		}
 		
