@@ -31,8 +31,7 @@ public class Player : MonoBehaviour {
 	}
 	
 	public bool TestTranslatePlayer() {
-		bool ret = true;
-		return ret;
+		return true;
 	}
 	
 	/// <summary>
