@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, through the example's scene and commands.</summary>
+/// <summary>One test for each thing the game offers a player, through the example's scene and commands.</summary>
 public class JobTests : GameTest
 {
 	private static Toggle ToggleOf(string name)
