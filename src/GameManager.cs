@@ -821,8 +821,8 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// The field bombImage is cached so the OnColorBombUpdate callbacks know which image to tint. It is
-    /// overwritten on every blink.
+    /// The field bombImage is cached so the OnColorBombUpdate callbacks know which image to tint.
+    /// It is overwritten on every blink.
     /// </summary>
     private void BlinkBomb()
     {
